@@ -52,6 +52,15 @@ public class Cuisine_Aliment : MonoBehaviour
     }
 }
 
+/// <summary>
+/// The dish on the machine's plate; Cuisine_Machine sets its type from the recipe table.
+/// </summary>
+public class Cuisine_Plat : MonoBehaviour
+{
+    public enum PlatType { PoissonRiz, RizFruits, Risotto, Miss, NoixCocoCassee, PoissonFruits, TerrinePoisson, Smoothie, Cereales }
+    public PlatType type;
+}
+
 public class Cuisine_Machine : MonoBehaviour
 {
     public Animator animTrappe;
