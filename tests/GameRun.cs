@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One run of the game through the example host, from a fresh state and a temporary data folder.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+    public readonly string DataPath = Directory.CreateTempSubdirectory("game").FullName;
+    public readonly Host Host;
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    static Dictionary<FieldInfo, object> initial;
+
+    /// <param name="prefs">Lines of the preferences file, such as "Language=1".</param>
+    public GameRun(params string[] prefs)
+    {
+        // The game keeps its state in statics: put every one back to the value it had before the first run.
+        if (initial == null)
+        {
+            initial = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(Dat_Game).Assembly.GetTypes())
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
+        }
+        foreach (var (f, v) in initial) f.SetValue(null, v is Array a ? a.Clone() : v);
+        File.WriteAllLines(Path.Combine(DataPath, "prefs.txt"), prefs);
+        Console.SetOut(output);
+        Host = new Host(DataPath);
+    }
+
+    /// <summary>Plays the commands and returns all that the run printed so far.</summary>
+    public string Play(params string[] commands)
+    {
+        foreach (string c in commands) Host.Command(c);
+        return output.ToString();
+    }
+
+    public static GameObject Find(string name) => Host.Find(name);
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Directory.Delete(DataPath, true);
+    }
+}
