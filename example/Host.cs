@@ -130,6 +130,14 @@ public class Host
         BuildWorld();
 
         var canvas = Obj("Canvas", null, 0, 0, "Canvas").transform;
+        // The pause menu comes first, so that a Cancel that closes the inventory or the notes is not also a pause.
+        var panel = Engine.NewPrefab("PanelPause");
+        Add<Image>(panel);
+        panel.transform.localPosition = new Vector3(0, -1000, 0);
+        Add<Text>(Obj("Titre", panel.transform, 0, 100), t => t.text = "Pause");
+        string[] buttons = { "BoutonOptions", "BoutonMenu", "BoutonQuitter", "BoutonReprendre" };
+        for (int i = 0; i < 4; i++) UI(buttons[i], panel.transform, -180 + 120 * i, -100).AddComponent<Button>();
+        Add<Pause>(Obj("Pause", canvas, 0, 0), p => { p.panelPref = panel; p.boutons = new Button[2]; });
         var inv = Obj("Inventaire", canvas, 0, -450).AddComponent<InventorySystem>();
         var iconInv = UI("IconInv", canvas, -400, -300, inv.OpenCloseInv);
         Add<Animator>(iconInv);
@@ -157,13 +165,6 @@ public class Host
         Add<Text>(Obj("Nom", notice.transform, 20, -10));
         Add<AchievementAnim>(notice, a => a.dat_achievements = achievements);
 
-        var panel = Engine.NewPrefab("PanelPause");
-        Add<Image>(panel);
-        panel.transform.localPosition = new Vector3(0, -1000, 0);
-        Add<Text>(Obj("Titre", panel.transform, 0, 100), t => t.text = "Pause");
-        string[] buttons = { "BoutonOptions", "BoutonMenu", "BoutonQuitter", "BoutonReprendre" };
-        for (int i = 0; i < 4; i++) UI(buttons[i], panel.transform, -180 + 120 * i, -100).AddComponent<Button>();
-        Add<Pause>(Obj("Pause", canvas, 0, 0), p => { p.panelPref = panel; p.boutons = new Button[2]; });
         var fade = Engine.NewPrefab("PanelFade");
         Add<Image>(fade, i => i.raycastTarget = false);
         Add<Fade>(Obj("Fade", canvas, 0, 0), f => f.panel = fade);
@@ -297,6 +298,7 @@ public class Host
             for (int i = 0; i < 3; i++) Add<Animator>(Obj(name + " " + (i + 1), g.transform, 0, 0));
             if (name == "Herbes") Add<Herbes>(g); else Add<Yeux>(g);
         }
+        foreach (string dir in new[] { "H", "B", "G", "D" }) World("GoTo" + dir).tag = "GoTo" + dir;
         var presse = World("BoutonPresse");
         Add<Button_Press>(presse, b => b.sprites = Sprites("relache", "presse"));
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -43,6 +44,11 @@ public sealed class GameRun : IDisposable
     }
 
     public static GameObject Find(string name) => Host.Find(name);
+
+    /// <summary>An object by name, active or not.</summary>
+    public static GameObject FindAny(string name) => Engine.Hierarchy(true).Last(g => g.name == name);
+
+    public static bool Playing(int sound) => SoundManager.Instance.currentSFXID.Contains(sound);
 
     public void Dispose()
     {
