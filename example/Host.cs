@@ -35,7 +35,7 @@ public class Host
         sfxMix = new AudioMixerGroup { name = "SFX", audioMixer = mixer };
         sounds = ScriptableObject.CreateInstance<Dat_Sounds>();
         sounds.AudioSFX = Enumerable.Range(0, 100).Select(i => AudioClip.Create("sfx " + i, 44100, 1, 44100, false)).ToArray();
-        sounds.AudioMusic = Enumerable.Range(0, 30).Select(i => i == 0 ? null : AudioClip.Create("music " + i, 60 * 44100, 1, 44100, false)).ToArray();
+        sounds.AudioMusic = Enumerable.Range(0, 30).Select(i => i == 0 ? null : AudioClip.Create("music " + i, 10 * 44100, 1, 44100, false)).ToArray();
         var sm = new GameObject("SoundManager").AddComponent<SoundManager>();
         sm.data = sounds;
         sm.musicMix = musicMix;
