@@ -365,7 +365,11 @@ public class Host
     public void Run(TextReader input)
     {
         string line;
-        while (!Engine.HasQuit && (line = input.ReadLine()) != null) Command(line);
+        while (!Engine.HasQuit && (line = input.ReadLine()) != null)
+        {
+            try { Command(line); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("Bad command: " + line); }
+        }
     }
 
     /// <summary>The topmost active object of that name.</summary>

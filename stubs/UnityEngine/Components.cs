@@ -54,7 +54,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Transform transform => collider ? collider.transform : null;
     }
 
     public static class Physics2D

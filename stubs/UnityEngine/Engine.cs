@@ -414,7 +414,7 @@ namespace UnityEngine
                     if (drag.Count > 0)
                     {
                         dragged[b] = true;
-                        foreach (IDragHandler h in drag) Guard(() => h.OnDrag(new PointerEventData { button = (PointerEventData.InputButton)b, position = mouse }));
+                        foreach (IDragHandler h in drag) Guard(() => h.OnDrag(new PointerEventData { button = (PointerEventData.InputButton)b }));
                     }
                 }
                 if (Input.up[b])
@@ -428,7 +428,7 @@ namespace UnityEngine
                     GameObject hit = UIHit(mouse);
                     if (hit && hit == pressedUI[b] && !dragged[b])
                         foreach (IPointerClickHandler h in Up<IPointerClickHandler>(hit))
-                            Guard(() => h.OnPointerClick(new PointerEventData { button = (PointerEventData.InputButton)b, position = mouse }));
+                            Guard(() => h.OnPointerClick(new PointerEventData { button = (PointerEventData.InputButton)b }));
                     pressedUI[b] = null;
                 }
             }

@@ -22,7 +22,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -64,8 +63,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random source = new System.Random();
-        public static void InitState(int seed) => source = new System.Random(seed);
+        static readonly System.Random source = new System.Random();
         /// <summary>A float between min and max, both included.</summary>
         public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
         /// <summary>An int from min up to max, max excluded.</summary>

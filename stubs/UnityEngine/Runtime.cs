@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButton(int button) => held[button];
-        public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetMouseButtonUp(int button) => up[button];
         public static bool GetButtonUp(string buttonName) => buttonsUp.Contains(buttonName);
 
@@ -45,9 +44,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void Log(object message, Object context) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);
     }
