@@ -236,8 +236,9 @@ public class Host
             Add<Cuisine_Aliment>(g, c => c.type = a);
         }
 
-        Add<Animator>(World("EchellePhare", false));
-        Add<State_EchellePhare>(GameObject.Find("EchellePhare"));
+        var echellePhare = World("EchellePhare", false);
+        Add<Animator>(echellePhare);
+        Add<State_EchellePhare>(echellePhare);
         var coffre = World("CoffreGrotte");
         Add<Animator>(coffre);
         items[Dat_Game.objet.Pile].transform.SetParent(coffre.transform, false);
