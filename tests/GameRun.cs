@@ -48,6 +48,9 @@ public sealed class GameRun : IDisposable
     /// <summary>An object by name, active or not.</summary>
     public static GameObject FindAny(string name) => Engine.Hierarchy(true).Last(g => g.name == name);
 
+    /// <summary>A level of the mixer that both groups share.</summary>
+    public float Mixer(string name) { Host.musicMix.audioMixer.GetFloat(name, out float v); return v; }
+
     public static bool Playing(int sound) => SoundManager.Instance.currentSFXID.Contains(sound);
 
     public void Dispose()

@@ -11,7 +11,6 @@ using static GameRun;
 
 public class PauseSaveTests
 {
-    static float Mixer(GameRun run, string name) { run.Host.musicMix.audioMixer.GetFloat(name, out float v); return v; }
     static bool Interactable(string name) => Find(name).GetComponent<Button>().interactable;
 
     [Fact]
@@ -21,8 +20,8 @@ public class PauseSaveTests
         run.Play("scene Plage", "key Cancel");
         Assert.True(Pause.isPaused);
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal(-80, Mixer(run, "musicVol"));
-        Assert.Equal(-80, Mixer(run, "sfxVol"));
+        Assert.Equal(-80, run.Mixer("musicVol"));
+        Assert.Equal(-80, run.Mixer("sfxVol"));
         Assert.Equal(0.9f, Find("PanelPause(Clone)").GetComponent<Image>().color.a, 3);
         Assert.NotNull(Find("BoutonReprendre"));
         Assert.False(Interactable("IconInv") || Interactable("IconNotes"));
@@ -35,7 +34,7 @@ public class PauseSaveTests
         run.Play("key Cancel");
         Assert.False(Pause.isPaused);
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(-10, Mixer(run, "sfxVol"));
+        Assert.Equal(-10, run.Mixer("sfxVol"));
         Assert.True(Interactable("IconInv"));
         Assert.Null(Find("BoutonReprendre"));
 
@@ -50,7 +49,7 @@ public class PauseSaveTests
         run.Play("key Cancel", "key Cancel", "key Cancel", "click BoutonMenu");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.Equal("Options", ActiveScene.activename);
-        Assert.Equal(0, Mixer(run, "musicVol"));
+        Assert.Equal(0, run.Mixer("musicVol"));
     }
 
     [Fact]

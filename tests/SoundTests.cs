@@ -7,8 +7,6 @@ using static GameRun;
 public class SoundTests
 {
     static SoundManager Sound => SoundManager.Instance;
-    static float Mixer(string name) { run_mixer.GetFloat(name, out float v); return v; }
-    static UnityEngine.Audio.AudioMixer run_mixer;
 
     [Fact]
     public void SoundsEndLoopsLastAndMusicFadesOut()
@@ -40,13 +38,12 @@ public class SoundTests
         Assert.Equal(0, Sound.currentMusicID);
         Assert.False(Sound.isMusicPlaying());
 
-        run_mixer = run.Host.musicMix.audioMixer;
         Sound.MuteAll();
-        Assert.Equal(-80, Mixer("musicVol"));
-        Assert.Equal(-80, Mixer("sfxVol"));
+        Assert.Equal(-80, run.Mixer("musicVol"));
+        Assert.Equal(-80, run.Mixer("sfxVol"));
         Sound.UnMuteAll();
-        Assert.Equal(0, Mixer("musicVol"));
-        Assert.Equal(-10, Mixer("sfxVol"));
+        Assert.Equal(0, run.Mixer("musicVol"));
+        Assert.Equal(-10, run.Mixer("sfxVol"));
     }
 
     [Fact]
@@ -111,19 +108,18 @@ public class SoundTests
     public void OptionsSetTheMixerTheLevelsAndThePreferences()
     {
         using var run = new GameRun();
-        run_mixer = run.Host.musicMix.audioMixer;
         run.Play("scene Options", "send SlidersMix VolumeMusic -20", "send SlidersMix VolumeSFX -30");
-        Assert.Equal(-20, Mixer("musicVol"));
+        Assert.Equal(-20, run.Mixer("musicVol"));
         Assert.Equal(-30, SoundManager.volumeSFX);
         Assert.Equal(-20, PlayerPrefs.GetFloat("musicVol"));
         Assert.Contains("sfxVol=-30", System.IO.File.ReadAllText(System.IO.Path.Combine(run.DataPath, "prefs.txt")));
 
         run.Play("send SlidersMix MuteMusic true", "send SlidersMix MuteSFX true");
-        Assert.Equal(-80, Mixer("musicVol"));
+        Assert.Equal(-80, run.Mixer("musicVol"));
         Assert.Equal(-80, SoundManager.volumeSFX);
         Find("SliderSFX").GetComponent<UnityEngine.UI.Slider>().value = -5;
         run.Play("send SlidersMix MuteSFX false");
-        Assert.Equal(-5, Mixer("sfxVol"));
+        Assert.Equal(-5, run.Mixer("sfxVol"));
         Assert.Equal(-5, PlayerPrefs.GetFloat("sfxVol"));
         Assert.Equal(-80, SoundManager.volumeMusic);
     }
