@@ -44,9 +44,12 @@ namespace UnityEngine
     {
         public Vector2 size = Vector2.one;
 
-        internal bool Contains(Vector2 p)
+        internal bool Contains(Vector2 p) => Holds(transform, size, p);
+
+        /// <summary>Whether a box of this size, centred on the transform and scaled with it, holds the point.</summary>
+        internal static bool Holds(Transform t, Vector2 size, Vector2 p)
         {
-            Vector3 c = transform.position, s = transform.lossyScale;
+            Vector3 c = t.position, s = t.lossyScale;
             return System.Math.Abs(p.x - c.x) <= System.Math.Abs(size.x * s.x) / 2 && System.Math.Abs(p.y - c.y) <= System.Math.Abs(size.y * s.y) / 2;
         }
     }

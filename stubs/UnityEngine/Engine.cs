@@ -459,12 +459,7 @@ namespace UnityEngine
             foreach (GameObject g in Hierarchy(false))
             {
                 var img = g.GetComponent<UI.Image>();
-                if (img != null && img.enabled && img.raycastTarget)
-                {
-                    var rt = (RectTransform)g.transform;
-                    Vector3 s = g.transform.lossyScale, c = g.transform.position;
-                    if (Math.Abs(p.x - c.x) <= Math.Abs(rt.sizeDelta.x * s.x) / 2 && Math.Abs(p.y - c.y) <= Math.Abs(rt.sizeDelta.y * s.y) / 2) image = g;
-                }
+                if (img != null && img.enabled && img.raycastTarget && BoxCollider2D.Holds(g.transform, ((RectTransform)g.transform).sizeDelta, p)) image = g;
             }
             return image ?? Physics2D.Raycast(p, Vector2.zero).collider?.gameObject;
         }
