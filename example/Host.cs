@@ -171,7 +171,8 @@ public class Host
 
         var save = new GameObject("SaveScript");
         Add<SaveScript>(save, s => s.dat_achievements = achievements);
-        Add<SaveDataOnDestroy>(save);
+        // Not in the menus, so that leaving them never writes over the save the menu's load button reads.
+        if (!new[] { "Splash", "Menu", "Options", "Achievements" }.Contains(scene)) Add<SaveDataOnDestroy>(save);
 
         BuildSceneScripts(scene, canvas);
     }

@@ -14,7 +14,7 @@ using Xunit;
 public sealed class GameRun : IDisposable
 {
     public readonly string DataPath = Directory.CreateTempSubdirectory("game").FullName;
-    public readonly Host Host;
+    public Host Host { get; private set; }
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
     static Dictionary<FieldInfo, object> initial;
@@ -30,9 +30,15 @@ public sealed class GameRun : IDisposable
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                     if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
         }
-        foreach (var (f, v) in initial) f.SetValue(null, v is Array a ? a.Clone() : v);
         File.WriteAllLines(Path.Combine(DataPath, "prefs.txt"), prefs);
         Console.SetOut(output);
+        Restart();
+    }
+
+    /// <summary>Starts the game again on the same data folder, as a player who quit and came back.</summary>
+    public void Restart()
+    {
+        foreach (var (f, v) in initial) f.SetValue(null, v is Array a ? a.Clone() : v);
         Host = new Host(DataPath);
     }
 

@@ -71,7 +71,7 @@ public class PauseSaveTests
         (f.GetValue(null) is System.Array a ? string.Join(",", a.Cast<object>().Select(o => System.Convert.ToInt32(o))) : f.GetValue(null))));
 
     [Fact]
-    public void SaveAndLoadRestoreEveryFieldAndTheAchievements()
+    public void SaveThenLoadFromTheMenuAfterARestartRestoresEveryFieldAndTheAchievements()
     {
         using var run = new GameRun();
         run.Play("scene Plage");
@@ -94,8 +94,12 @@ public class PauseSaveTests
         Assert.Equal(objet.None, objets_iv[3]);
         Assert.DoesNotContain(true, notes_iv);
         Assert.True(run.Host.achievements.lesAchievements[0].ach_unlocked);
-        run.Host.achievements.lesAchievements[0].ach_unlocked = false;
 
+        // Leaving the splash screen and the menu's other scenes must not write over the save.
+        run.Restart();
+        run.Play("wait 5", "scene Achievements", "scene Menu");
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.False(run.Host.achievements.lesAchievements[0].ach_unlocked);
         string output = run.Play("send SaveScript LoadData");
         Assert.Contains("Data Loaded!", output);
         Assert.Equal(saved, Snapshot());
