@@ -400,7 +400,8 @@ public class Host
                 Engine.Step(2);
                 break;
             case "drag":
-                if (w.Length < 4 || !MoveTo(string.Join(" ", w.Skip(1).SkipLast(2)))) { if (w.Length < 4) Console.WriteLine("Usage: drag NAME X Y"); return; }
+                if (w.Length < 4) { Console.WriteLine("Usage: drag NAME X Y"); return; }
+                if (!MoveTo(string.Join(" ", w.Skip(1).SkipLast(2)))) return;
                 Engine.Step();
                 Engine.Press(0);
                 Engine.Step();
