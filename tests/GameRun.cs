@@ -57,6 +57,9 @@ public sealed class GameRun : IDisposable
     /// <summary>A level of the mixer that both groups share.</summary>
     public float Mixer(string name) { Host.musicMix.audioMixer.GetFloat(name, out float v); return v; }
 
+    /// <summary>The animator of an object by name, active or not.</summary>
+    public static Animator Anim(string name) => FindAny(name).GetComponent<Animator>();
+
     public static bool Playing(int sound) => SoundManager.Instance.currentSFXID.Contains(sound);
 
     public void Dispose()

@@ -73,7 +73,7 @@ public class InventoryTests
         run.Play("click IconInv");
         Assert.False(isOpen || FindAny("BackInv").activeSelf);
         Assert.True(Playing((int)Dat_Sound.sfx.Inventaire_Close));
-        Assert.False(FindAny("IconInv").GetComponent<Animator>().GetBool("InvOpen"));
+        Assert.False(Anim("IconInv").GetBool("InvOpen"));
 
         run.Play("click IconInv", "key Cancel");
         Assert.False(isOpen);

@@ -10,7 +10,7 @@ public class LanguageTests
     {
         using var run = new GameRun("Language=1");
         run.Play("scene Plage");
-        Assert.Equal(1, FindAny("PorteRocher").GetComponent<Animator>().GetFloat("Language"));
+        Assert.Equal(1, Anim("PorteRocher").GetFloat("Language"));
         Assert.Equal("Bonjour", Find("TexteTraduit").GetComponent<Text>().text);
         Assert.NotNull(Find("MotsFR"));
         Assert.Null(Find("MotsEN"));

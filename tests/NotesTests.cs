@@ -105,7 +105,7 @@ public class NotesTests
         Assert.Equal(25, SoundManager.Instance.currentMusicID);
         Code(run, "-.....-.");
         Assert.True(soucheOpened && Playing(45) && Playing(67));
-        Assert.True(FindAny("CoffreSouche").GetComponent<Animator>().GetBool("Open"));
+        Assert.True(Anim("CoffreSouche").GetBool("Open"));
         Assert.True(FindAny("ClefA").activeSelf && FindAny("Note_5").activeSelf);
         Assert.False(FindAny("BoutonPoint").activeSelf || FindAny("BoutonTrait").activeSelf || FindAny("BoutonSuppr").activeSelf);
         Assert.All(Slots(), s => Assert.Equal("vide", s.name));
@@ -116,7 +116,7 @@ public class NotesTests
         Assert.Equal(17, SoundManager.Instance.currentMusicID);
 
         run.Play("scene Cascade");
-        Assert.True(FindAny("CoffreSouche").GetComponent<Animator>().GetBool("Open"));
+        Assert.True(Anim("CoffreSouche").GetBool("Open"));
         Assert.False(FindAny("BoutonPoint").activeSelf);
     }
 

@@ -5,7 +5,6 @@ using static GameRun;
 
 public class WorldTests
 {
-    static Animator Anim(string name) => FindAny(name).GetComponent<Animator>();
     static bool Collider(string name) => FindAny(name).GetComponent<BoxCollider2D>().enabled;
 
     [Fact]
