@@ -320,6 +320,10 @@ public class Host
                 Add<BGM_Plage>(bgm);
                 Add<Introduction>(new GameObject("Introduction"));
                 break;
+            case "Menu":
+                UI("BoutonContinuer", canvas, -200, 600, () => { if (ActiveScene.activename != null) SceneManager.LoadScene(ActiveScene.activename); });
+                UI("BoutonNouvellePartie", canvas, 200, 600, () => { SaveScript.ResetValues(); SceneManager.LoadScene("Plage"); });
+                break;
             case "Outro":
                 Add<Outroduction>(new GameObject("Outroduction"));
                 break;
@@ -343,6 +347,8 @@ public class Host
                 mix.SFXMix = sfxMix;
                 mix.MusicSlider = Add<Slider>(UI("SliderMusique", canvas, -200, 600), s => s.value = SoundManager.volumeMusic);
                 mix.SFXSlider = Add<Slider>(UI("SliderSFX", canvas, 200, 600), s => s.value = SoundManager.volumeSFX);
+                UI("BoutonAnglais", canvas, -200, 480, () => { PlayerPrefs.SetInt("Language", 0); Translate.Translation(); });
+                UI("BoutonFrancais", canvas, 200, 480, () => { PlayerPrefs.SetInt("Language", 1); Translate.Translation(); });
                 break;
             case "Plage B": Add<BGM_Plage_B>(new GameObject("BGM")); break;
             case "Cabane Plage": Add<BGM_CabanePlage>(new GameObject("BGM"), b => b.vaguesMix = sfxMix); break;

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,11 +19,13 @@ public class LanguageTests
         run.Play("click RedWord FR");
         Assert.True(Dat_Game.clickedOnRedWords);
 
-        PlayerPrefs.SetInt("Language", 0);
+        run.Play("scene Options");
         var later = new GameObject("Later").AddComponent<Animator>();
-        Translate.Translation();
-        run.Play("wait 0.05");
+        run.Play("click BoutonFrancais");
+        Assert.Equal(1, later.GetFloat("Language"));
+        run.Play("click BoutonAnglais", "wait 0.05");
         Assert.Equal(0, later.GetFloat("Language"));
+        Assert.Contains("Language=0", File.ReadAllLines(Path.Combine(run.DataPath, "prefs.txt")));
         Assert.Equal("Hello", Find("TexteTraduit").GetComponent<Text>().text);
         Assert.NotNull(Find("MotsEN"));
         Assert.Null(Find("MotsFR"));

@@ -50,6 +50,9 @@ public class PauseSaveTests
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.Equal("Options", ActiveScene.activename);
         Assert.Equal(0, run.Mixer("musicVol"));
+
+        run.Play("click BoutonContinuer");
+        Assert.Equal("Options", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -89,7 +92,8 @@ public class PauseSaveTests
         string json = File.ReadAllText(Path.Combine(run.DataPath, "gamesave.cbsave"));
         Assert.Contains("\"objets_iv\":[8,11,0,1,0,0]", json);
 
-        SaveScript.ResetValues();
+        Assert.Contains("Data Erased", run.Play("click BoutonNouvellePartie"));
+        Assert.Equal("Plage", SceneManager.GetActiveScene().name);
         Assert.Equal(13, itemTook.Length);
         Assert.Equal(objet.None, objets_iv[3]);
         Assert.DoesNotContain(true, notes_iv);
@@ -97,7 +101,7 @@ public class PauseSaveTests
 
         // Leaving the splash screen and the menu's other scenes must not write over the save.
         run.Restart();
-        run.Play("wait 5", "scene Achievements", "scene Menu");
+        run.Play("wait 5", "scene Achievements", "scene Menu", "click BoutonContinuer");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.False(run.Host.achievements.lesAchievements[0].ach_unlocked);
         string output = run.Play("send SaveScript LoadData");
