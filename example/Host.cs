@@ -137,7 +137,7 @@ public class Host
         Add<Text>(Obj("Titre", panel.transform, 0, 100), t => t.text = "Pause");
         string[] buttons = { "BoutonOptions", "BoutonMenu", "BoutonQuitter", "BoutonReprendre" };
         for (int i = 0; i < 4; i++) UI(buttons[i], panel.transform, -180 + 120 * i, -100).AddComponent<Button>();
-        Add<Pause>(Obj("Pause", canvas, 0, 0), p => { p.panelPref = panel; p.boutons = new Button[2]; });
+        Add<Pause>(Obj("Pause", canvas, 0, 0), p => p.panelPref = panel);
         var inv = Obj("Inventaire", canvas, 0, -450).AddComponent<InventorySystem>();
         var iconInv = UI("IconInv", canvas, -400, -300, inv.OpenCloseInv);
         Add<Animator>(iconInv);

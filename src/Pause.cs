@@ -28,6 +28,8 @@ public class Pause : MonoBehaviour
             transf.gameObject.SetActive(false);
         }
 
+        // The hidden array is sized here, since the inspector can't size it.
+        boutons = new Button[2];
         boutons[0] = GameObject.Find("IconInv").GetComponent<Button>();
         boutons[1] = GameObject.Find("IconNotes").GetComponent<Button>();
     }
