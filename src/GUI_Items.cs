@@ -328,8 +328,6 @@ public class GUI_Items : MonoBehaviour
                         }
 
                         break;
-                    // This case has no refusal branch: a wrong target or scene does nothing, and
-                    // the item stays under the cursor.
                     case Dat_Game.objet.NoixCoco:
                         if (hitDrop.collider.transform.name == "Machine")
                         {
@@ -342,7 +340,18 @@ public class GUI_Items : MonoBehaviour
                                 inv_sys.OpenCloseInv();
                                 inv_sys.DeleteItem(Dat_Game.objet.NoixCoco);
                             }                         
+
+                            else
+                            {
+                                Camera.main.gameObject.GetComponent<CursorSystem>().StartNope(this.transform); // appel de StartNope pour éviter l'effet de pop lors du drop d'un objet non valide
+                            }
                         }
+
+                        else
+                        {
+                            Camera.main.gameObject.GetComponent<CursorSystem>().StartNope(this.transform); // appel de StartNope pour éviter l'effet de pop lors du drop d'un objet non valide
+                        }
+
                         break;
                     // Also reached for None, because Drop does not check for an empty slot.
                     default:

@@ -72,6 +72,11 @@ public class KitchenTests
         Assert.False(ItemDrag.dragmode);
         run.Play("wait 5");
         Assert.Equal(Cuisine_Plat.PlatType.Smoothie, Machine().lePlat.type);
+
+        objets_iv[0] = objet.NoixCoco;
+        run.Play("click IconInv", "click Slot1", "click BarquePonton", "rclick", "scene Plage", "click IconInv", "click Slot1", "click Machine");
+        Assert.Equal(3, nopeCounter);
+        Assert.Equal(objet.NoixCoco, objets_iv[0]);
     }
 
     [Fact]
