@@ -9,6 +9,8 @@ using UnityEngine.Audio;
 public class SoundManager : MonoBehaviour
 {
     private AudioSource MusicSource;
+    private Coroutine musicDelay;
+    private Coroutine fadeOut;
     /// <summary>
     /// IDs of the sounds playing now. It may hold duplicates, one per source started with that ID.
     /// </summary>
@@ -65,8 +67,7 @@ public class SoundManager : MonoBehaviour
         if (mixer == null) mixer = SFXMix;
         AudioSource newAudio = gameObject.AddComponent<AudioSource>();
         newAudio.outputAudioMixerGroup = mixer;
-        // The ID is added before the load check, so it stays listed even when the clip fails to
-        // play.
+        // The ID is added before the load check and taken off again when the clip fails to play.
         currentSFXID.Add(clipID);
         newAudio.clip = clipToPlay;
         newAudio.loop = loop;
@@ -77,7 +78,7 @@ public class SoundManager : MonoBehaviour
             { StartCoroutine(DeleteSource(newAudio, clipToPlay, clipID)); return newAudio; }
             return newAudio;
         }
-        else { Debug.LogError("Error : Unable to load SFX : ", newAudio.clip); return null; }
+        else { Debug.LogError("Error : Unable to load SFX : ", newAudio.clip); currentSFXID.Remove(clipID); Destroy(newAudio); return null; }
     }
 
     /// <summary>
@@ -85,14 +86,16 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void PlayMusic(int clipID, bool loop = false, AudioMixerGroup mixer = null, float wait = 0f)
     {
-        // Cancels pending delayed music, but also any fade-out or sound cleanup still running on
-        // this object.
-        StopAllCoroutines();
+        // Cancels pending delayed music; the sound cleanups go on.
+        if (musicDelay != null) StopCoroutine(musicDelay);
         if(wait == 0f)
         {
             if(mixer == null) { mixer = musicMix; }
             // A null slot in the table quietly leaves the current music alone.
             if(data.AudioMusic[clipID] == null) { return; }
+            // A fade-out still running would lower and then stop the new music.
+            if (fadeOut != null) StopCoroutine(fadeOut);
+            MusicSource.volume = 1;
             AudioClip clipToPlay = data.AudioMusic[clipID];
             currentMusicID = clipID;
             MusicSource.clip = clipToPlay;
@@ -105,7 +108,7 @@ public class SoundManager : MonoBehaviour
         }
         else
         {
-            StartCoroutine(PlayMusicDelay(clipID, loop, mixer, wait));
+            musicDelay = StartCoroutine(PlayMusicDelay(clipID, loop, mixer, wait));
         }
     }
     IEnumerator PlayMusicDelay(int clipID, bool loop, AudioMixerGroup mixer, float wait)
@@ -124,7 +127,7 @@ public class SoundManager : MonoBehaviour
 
         if (MusicSource.clip != null)
         {
-            StartCoroutine(FadeOutMusic());
+            fadeOut = StartCoroutine(FadeOutMusic());
         }
         else
         {

@@ -109,9 +109,11 @@ public class NotesTests
         Assert.True(FindAny("ClefA").activeSelf && FindAny("Note_5").activeSelf);
         Assert.False(FindAny("BoutonPoint").activeSelf || FindAny("BoutonTrait").activeSelf || FindAny("BoutonSuppr").activeSelf);
         Assert.All(Slots(), s => Assert.Equal("vide", s.name));
-        // PlayMusic's StopAllCoroutines cancels the fade that StopMusic started, so music 25 goes on until 17.
-        run.Play("wait 3.4");
-        Assert.Equal(25, SoundManager.Instance.currentMusicID);
+        run.Play("wait 1.1");
+        Assert.Equal(0, SoundManager.Instance.currentMusicID);
+        Assert.False(Playing(45) || Playing(67));
+        run.Play("wait 2.3");
+        Assert.Equal(0, SoundManager.Instance.currentMusicID);
         run.Play("wait 0.2");
         Assert.Equal(17, SoundManager.Instance.currentMusicID);
 

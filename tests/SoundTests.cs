@@ -37,6 +37,13 @@ public class SoundTests
         run.Play("wait 0.2");
         Assert.Equal(0, Sound.currentMusicID);
         Assert.False(Sound.isMusicPlaying());
+        Sound.PlayMusic(3);
+        Sound.StopMusic();
+        run.Play("wait 0.5");
+        Sound.PlayMusic(4);
+        run.Play("wait 1");
+        Assert.True(Sound.currentMusicID == 4 && Sound.isMusicPlaying());
+        Assert.Equal(1, Sound.GetComponents<AudioSource>().Single(s => s.clip == run.Host.sounds.AudioMusic[4]).volume);
 
         Sound.MuteAll();
         Assert.Equal(-80, run.Mixer("musicVol"));

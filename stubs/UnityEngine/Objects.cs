@@ -180,6 +180,8 @@ namespace UnityEngine
             return co;
         }
 
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in Engine.coroutines.Where(c => c.owner == (object)this)) co.done = true;
