@@ -45,10 +45,10 @@ public class ItemTake : MonoBehaviour
             GetComponent<BoxCollider2D>().enabled = false;
         }
 
-        // The sprite is not shown again here, so an item that was hidden by this check stays
-        // invisible even after the flag is cleared.
+        // The sprite is shown again too, so an item whose flag is cleared can be seen and taken.
         if (!Dat_Game.itemTook[(int)objToGive])
         {
+            GetComponent<SpriteRenderer>().enabled = true;
             GetComponent<BoxCollider2D>().enabled = true;
         }
     }
