@@ -23,9 +23,7 @@ public class State_PorteBatimentB : MonoBehaviour
 
     private void OnMouseUpAsButton()
     {
-        // Unlike the other doors, this does not check drag mode, so dropping an item here also
-        // shows the nope cursor.
-        if (!Dat_Game.DoorBatimentBOpened)
+        if (!Dat_Game.DoorBatimentBOpened && ItemDrag.dragmode == false)
             Camera.main.GetComponent<CursorSystem>().StartNope();
     }
 }

@@ -122,8 +122,7 @@ public class InventoryTests
             Assert.False(isOpen);
             Assert.Equal(new[] { objet.Hache, objet.None }, objets_iv.Take(2));
         }
-        // The closed building B door refuses even a drop, as its comment says.
-        Assert.Equal(1, nopeCounter);
+        Assert.Equal(0, nopeCounter);
     }
 
     [Fact]
