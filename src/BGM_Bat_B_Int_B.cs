@@ -15,23 +15,21 @@ public class BGM_Bat_B_Int_B : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        List<int> keep = new List<int>();
-        // Sounds that are playing but not wanted here; the name is the reverse of what it holds.
-        keep = SoundManager.Instance.GetCurrentSFXID().Except(BGMToPlay).ToList();
+        // Sounds that are playing but not wanted here.
+        List<int> toStop = SoundManager.Instance.GetCurrentSFXID().Except(BGMToPlay).ToList();
 
-        foreach (int i in keep)
+        foreach (int i in toStop)
         {
             SoundManager.Instance.StopBGM(i);
             // Removed from the tracking list by hand; this code does not rely on StopBGM to do it.
             SoundManager.Instance.currentSFXID.Remove(i);
         }
 
-        List<int> restart = new List<int>();
         // Computed after the stops above, so only the wanted sounds that are not already playing
         // get started.
-        restart = BGMToPlay.Except(SoundManager.Instance.GetCurrentSFXID()).ToList();
+        List<int> toStart = BGMToPlay.Except(SoundManager.Instance.GetCurrentSFXID()).ToList();
 
-        foreach (int i in restart)
+        foreach (int i in toStart)
         {
             SoundManager.Instance.Play(i, true);
         }

@@ -15,21 +15,19 @@ public class BGM_BatimentB_Ext : MonoBehaviour
 
     void Start()
     {
-        List<int> toPlay = new List<int>();
-        //Says : FOR THE CURRENT SOUND IN THE shMANAGER, IS THE SOUND IN THE CURRENT SOUND TO PLAY TOO?
-        toPlay =  Enumerable.ToList(Enumerable.Except(SoundManager.Instance.GetCurrentSFXID(),BGMToPlay));//Remove while parsing
+        // The sounds the manager plays that are not in BGMToPlay.
+        List<int> toStop = SoundManager.Instance.GetCurrentSFXID().Except(BGMToPlay).ToList();//Remove while parsing
         //Kill them if not in list
-        foreach (int clipID in toPlay)//When foreach starts, the list cannot be changed
+        foreach (int clipID in toStop)//When foreach starts, the list cannot be changed
         {
             SoundManager.Instance.StopBGM(clipID);
             // Also removes one more copy of the ID, in case one is left after StopBGM.
             SoundManager.Instance.currentSFXID.Remove(clipID);
         }
-        List<int> toKill = new List<int>();
-        //Says : FOR THE CURRENT SOUND TO PLAY, IS THE SOUND IN THE CURRENT SOUND THE MANAGER ?
-        toKill = Enumerable.ToList(Enumerable.Except(BGMToPlay, SoundManager.Instance.GetCurrentSFXID()));//Remove while parsing
+        // The sounds in BGMToPlay that the manager does not play.
+        List<int> toStart = BGMToPlay.Except(SoundManager.Instance.GetCurrentSFXID()).ToList();//Remove while parsing
         //Start them if not in list
-        foreach (int clipID in toKill)//When foreach starts, the list cannot be changed
+        foreach (int clipID in toStart)//When foreach starts, the list cannot be changed
         {
             SoundManager.Instance.Play(clipID, true);
         }
@@ -42,8 +40,7 @@ public class BGM_BatimentB_Ext : MonoBehaviour
         }
         if(!Dat_Game.cascadeAssechee)
         {
-            List<int> listClipToTest = new List<int>();
-            listClipToTest = SoundManager.Instance.GetCurrentSFXID();
+            List<int> listClipToTest = SoundManager.Instance.GetCurrentSFXID();
             // Stops as soon as sound 39 is found, so it is never started twice.
             foreach (int item in listClipToTest)
             {

@@ -17,19 +17,17 @@ public class BGM_Batiment_B_Int : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        List<int> keep = new List<int>();
-        keep = SoundManager.Instance.GetCurrentSFXID().Except(BGMToPlay).ToList();
+        List<int> toStop = SoundManager.Instance.GetCurrentSFXID().Except(BGMToPlay).ToList();
 
-        foreach (int i in keep)
+        foreach (int i in toStop)
         {
             SoundManager.Instance.StopBGM(i);
             SoundManager.Instance.currentSFXID.Remove(i);
         }
 
-        List<int> restart = new List<int>();
-        restart = BGMToPlay.Except(SoundManager.Instance.GetCurrentSFXID()).ToList();
+        List<int> toStart = BGMToPlay.Except(SoundManager.Instance.GetCurrentSFXID()).ToList();
 
-        foreach (int i in restart)
+        foreach (int i in toStart)
         {
             // New loops are routed to this scene's mixer group.
             SoundManager.Instance.Play(i, true, mixer);
@@ -38,9 +36,7 @@ public class BGM_Batiment_B_Int : MonoBehaviour
         // Sound 39 loops only while the waterfall is not dried up, and is not started twice.
         if (!Dat_Game.cascadeAssechee)
         {
-            List<int> all = new List<int>();
-
-            all = SoundManager.Instance.GetCurrentSFXID();
+            List<int> all = SoundManager.Instance.GetCurrentSFXID();
 
             foreach (int i in all)
             {

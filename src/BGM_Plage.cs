@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class BGM_Plage : MonoBehaviour
 {
-    List<int> compareA = new List<int>();
+    List<int> playingSounds = new List<int>();
     private void Start()
     {
         if(Dat_Game.Intro)
@@ -24,9 +24,9 @@ public class BGM_Plage : MonoBehaviour
     }
     IEnumerator Intro()
     {
-        compareA = SoundManager.Instance.GetCurrentSFXID();
+        playingSounds = SoundManager.Instance.GetCurrentSFXID();
         // Goes over a copy, because the loop removes items from the manager's list.
-        foreach (int clip in compareA.ToList())
+        foreach (int clip in playingSounds.ToList())
         {
             SoundManager.Instance.StopBGM(clip);
             SoundManager.Instance.currentSFXID.Remove(clip);// While parsing won't work out

@@ -26,20 +26,18 @@ public class BGM_Player : MonoBehaviour
             // Here the music plays once, because PlayMusic defaults to no loop.
             SoundManager.Instance.PlayMusic(MusicToPlay);
         }
-        List<int> toPlay = new List<int>();
-        //Says : FOR THE CURRENT SOUND IN THE shMANAGER, IS THE SOUND IN THE CURRENT SOUND TO PLAY TOO?
-        toPlay = Enumerable.ToList(Enumerable.Except(SoundManager.Instance.GetCurrentSFXID(), BGMToPlay));//Remove while parsing
+        // The sounds the manager plays that are not in BGMToPlay.
+        List<int> toStop = SoundManager.Instance.GetCurrentSFXID().Except(BGMToPlay).ToList();//Remove while parsing
         //Kill them if not in list
-        foreach (int clipID in toPlay)//When foreach starts, the list cannot be changed
+        foreach (int clipID in toStop)//When foreach starts, the list cannot be changed
         {
             SoundManager.Instance.StopBGM(clipID);
             SoundManager.Instance.currentSFXID.Remove(clipID);
         }
-        List<int> toKill = new List<int>();
-        //Says : FOR THE CURRENT SOUND TO PLAY, IS THE SOUND IN THE CURRENT SOUND THE MANAGER ?
-        toKill = Enumerable.ToList(Enumerable.Except(BGMToPlay, SoundManager.Instance.GetCurrentSFXID()));//Remove while parsing
+        // The sounds in BGMToPlay that the manager does not play.
+        List<int> toStart = BGMToPlay.Except(SoundManager.Instance.GetCurrentSFXID()).ToList();//Remove while parsing
         //Start them if not in list
-        foreach (int clipID in toKill)//When foreach starts, the list cannot be changed
+        foreach (int clipID in toStart)//When foreach starts, the list cannot be changed
         {
             SoundManager.Instance.Play(clipID, loopBGM);
         }
