@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Linq;
 using UnityEngine.Audio;
 using UnityEngine.UI;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 
 //Let's just say this lets the sound script smoothly play the sound
