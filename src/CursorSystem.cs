@@ -11,7 +11,7 @@ public class CursorSystem : MonoBehaviour
 
     public Texture2D pointer;
 
-    [HeaderAttribute("GoTo")]
+    [Header("GoTo")]
     public Texture2D haut;
     public Texture2D bas;
     public Texture2D gauche;
@@ -79,7 +79,7 @@ public class CursorSystem : MonoBehaviour
         if(!Dat_Game.notesOpen && !Pause.isPaused)
         {
             SoundManager.Instance.Play(72);
-            GameObject nope5 = Instantiate(pref.cursorNope, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x + 0.45f, Camera.main.ScreenToWorldPoint(Input.mousePosition).y - 0.6f, 0), new Quaternion(0, 0, 0, 1));
+            Instantiate(pref.cursorNope, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x + 0.45f, Camera.main.ScreenToWorldPoint(Input.mousePosition).y - 0.6f, 0), Quaternion.identity);
             Dat_Game.nopeCounter += 1;
         }
     }
@@ -92,7 +92,7 @@ public class CursorSystem : MonoBehaviour
         if (!Dat_Game.notesOpen && !Pause.isPaused)
         {
             SoundManager.Instance.Play(72);
-            GameObject cantPlace = Instantiate(pref.cursorNope, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x + 0.45f, Camera.main.ScreenToWorldPoint(Input.mousePosition).y - 0.6f, 0), trans.rotation);
+            Instantiate(pref.cursorNope, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x + 0.45f, Camera.main.ScreenToWorldPoint(Input.mousePosition).y - 0.6f, 0), trans.rotation);
             Dat_Game.nopeCounter += 1;
         }
     }
