@@ -131,7 +131,7 @@ public class InventorySystem : MonoBehaviour
                 myimg.AddComponent<Button>();
 
                 // On rend le bouton sans feedback de clic
-                ColorBlock colors = new ColorBlock() { colorMultiplier = 1, normalColor = new Color(1, 1, 1, 1), highlightedColor = new Color(1, 1, 1, 1), pressedColor = new Color(1, 1, 1, 1), disabledColor = new Color(1, 1, 1, 1) };
+                ColorBlock colors = new ColorBlock() { colorMultiplier = 1, normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
                 myimg.GetComponent<Button>().colors = colors;
 
 
@@ -140,7 +140,7 @@ public class InventorySystem : MonoBehaviour
                 myimg.GetComponent<Button>().transition = Selectable.Transition.None;
                 myimg.GetComponent<Image>().sprite = pref.livre_sprite;
                 myimg.GetComponent<Image>().preserveAspect = true;
-                myimg.transform.localPosition = new Vector3(0, 0, 0);
+                myimg.transform.localPosition = Vector3.zero;
                 myimg.transform.localScale = new Vector3(5, 5, 1);
 
 
@@ -233,7 +233,7 @@ public class InventorySystem : MonoBehaviour
                             default:
                                 break;
                         }
-                        mynote.transform.localScale = new Vector3(1, 1, 1);
+                        mynote.transform.localScale = Vector3.one;
 
 
                     }
@@ -263,12 +263,12 @@ public class InventorySystem : MonoBehaviour
             if(name.Length > 6)
             {
                 // Convertit les deux chiffres du nom en un int pour le count
-                matchesnum = (name[5] - 48) * 10 + (name[6] - 48);
+                matchesnum = (name[5] - '0') * 10 + (name[6] - '0');
             }
 
             else
             {
-                matchesnum = name[5] - 48;
+                matchesnum = name[5] - '0';
             }
 
             foreach (Transform child in notesPanel.transform)
@@ -311,7 +311,7 @@ public class InventorySystem : MonoBehaviour
                 entirenote.AddComponent<Animator>();
                 entirenote.AddComponent<Button>();
 
-                ColorBlock colors = new ColorBlock() { colorMultiplier = 1, normalColor = new Color(1, 1, 1, 1), highlightedColor = new Color(1, 1, 1, 1), pressedColor = new Color(1, 1, 1, 1), disabledColor = new Color(1, 1, 1, 1) };
+                ColorBlock colors = new ColorBlock() { colorMultiplier = 1, normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
                 entirenote.GetComponent<Button>().colors = colors;
 
                 entirenote.GetComponent<Button>().interactable = false;
@@ -360,7 +360,7 @@ public class InventorySystem : MonoBehaviour
                 entirenote.AddComponent<Animator>();
                 entirenote.AddComponent<Button>();
 
-                ColorBlock colors = new ColorBlock() { colorMultiplier = 1, normalColor = new Color(1, 1, 1, 1), highlightedColor = new Color(1, 1, 1, 1), pressedColor = new Color(1, 1, 1, 1), disabledColor = new Color(1, 1, 1, 1) };
+                ColorBlock colors = new ColorBlock() { colorMultiplier = 1, normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
                 entirenote.GetComponent<Button>().colors = colors;
 
                 entirenote.GetComponent<Button>().interactable = false;
