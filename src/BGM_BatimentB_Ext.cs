@@ -34,7 +34,7 @@ public class BGM_BatimentB_Ext : MonoBehaviour
         // music already playing.
         if(Dat_Game.cascadeAssechee && !Dat_Game.wentIntoBatBExt && !SoundManager.Instance.isMusicPlaying())
         {
-            SoundManager.Instance.PlayMusic(21);
+            SoundManager.Instance.PlayMusic((int)Dat_Sound.music.BatimentB);
             Dat_Game.wentIntoBatBExt = true;
         }
         if(!Dat_Game.cascadeAssechee)

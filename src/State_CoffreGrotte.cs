@@ -23,8 +23,8 @@ public class State_CoffreGrotte : MonoBehaviour
         {
             GetComponent<Animator>().SetBool("Open", true);
 
-            // Index 9 of itemTook is this chest's item; once taken it is never shown again.
-            if (!Dat_Game.itemTook[9])
+            // The chest holds the battery; once taken it is never shown again.
+            if (!Dat_Game.itemTook[(int)Dat_Game.objet.Pile])
                 StartCoroutine(AnimItem());
         }
         else GetComponent<Animator>().SetBool("Open", false);

@@ -20,13 +20,12 @@ public class State_Echelle : ItemTake
 
     public override void TestItem()
     {
-        // Index 2 of itemTook is this ladder.
-        if (Dat_Game.cascadeAssechee && Dat_Game.itemTook[2])
+        if (Dat_Game.cascadeAssechee && Dat_Game.itemTook[(int)Dat_Game.objet.Echelle])
         {
             GetComponent<Animator>().SetBool("Take", true);
             GetComponent<BoxCollider2D>().enabled = false;
         }
-        else if(Dat_Game.cascadeAssechee && !Dat_Game.itemTook[2])
+        else if(Dat_Game.cascadeAssechee && !Dat_Game.itemTook[(int)Dat_Game.objet.Echelle])
         {
             GetComponent<BoxCollider2D>().enabled = true;
         }
