@@ -259,23 +259,23 @@ public class InventorySystem : MonoBehaviour
     {
         if(!Pause.isPaused)
         {
-            int matchesnum = 0;
+            int noteNumber = 0;
             if(name.Length > 6)
             {
                 // Convertit les deux chiffres du nom en un int pour le count
-                matchesnum = (name[5] - '0') * 10 + (name[6] - '0');
+                noteNumber = (name[5] - '0') * 10 + (name[6] - '0');
             }
 
             else
             {
-                matchesnum = name[5] - '0';
+                noteNumber = name[5] - '0';
             }
 
             foreach (Transform child in notesPanel.transform)
             {
                 // Clicking the note that is already open does nothing, so duplicates are never
                 // created.
-                if (child.gameObject.name == "NoteUI " + matchesnum.ToString()) // Si la note est déjà ouverte, on fait rien
+                if (child.gameObject.name == "NoteUI " + noteNumber.ToString()) // Si la note est déjà ouverte, on fait rien
                 {
                     return; 
                 }
@@ -297,10 +297,10 @@ public class InventorySystem : MonoBehaviour
                 notesPanel.SetActive(true);
             }
 
-            // notes_iv must be longer than matchesnum, or the index throws.
-            if (Dat_Game.notes_iv[matchesnum])
+            // notes_iv must be longer than noteNumber, or the index throws.
+            if (Dat_Game.notes_iv[noteNumber])
             {
-                string str = "NoteUI " + matchesnum.ToString();
+                string str = "NoteUI " + noteNumber.ToString();
                 GameObject entirenote = new GameObject(str);
                 entirenote.tag = "ClickableUI";
                 entirenote.transform.parent = notesPanel.transform;
@@ -324,7 +324,7 @@ public class InventorySystem : MonoBehaviour
                 // Animator parameters must be named "Language" and "Note"; together they pick the
                 // clip for that language and that note.
                 entirenote.GetComponent<Animator>().SetFloat("Language", PlayerPrefs.GetInt("Language"));
-                entirenote.GetComponent<Animator>().SetFloat("Note", matchesnum);
+                entirenote.GetComponent<Animator>().SetFloat("Note", noteNumber);
 
                 entirenote.transform.localPosition = new Vector3(Random.Range(-20, 20), Random.Range(-20, 20), 0);
                 entirenote.transform.localScale = new Vector3(3, 3, 1);
